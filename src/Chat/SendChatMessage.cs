@@ -1,5 +1,4 @@
 using System;
-using Twitch.API.Rest.Methods;
 
 namespace Twitch.API.Chat
 {

@@ -1,5 +1,3 @@
-using Twitch.API.Rest.Methods;
-
 namespace Twitch.API.Chat
 {
     /// <summary>

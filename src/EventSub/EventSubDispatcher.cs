@@ -263,7 +263,7 @@ namespace Twitch.API.EventSub
                 Content = new StringContent(json, Encoding.UTF8, "application/json"),
             };
 
-            var response = await _client.SendAsync<CreateEventSubSubscriptionResponse>(request, tokenKey: "user");
+            var response = await _client.SendAsync<CreateEventSubSubscriptionResponse>(request, tokenKind: "user");
             // An empty data array throws here instead of returning null, so callers see a failure,
             // not a missing subscription.
             return response.Data[0];
@@ -300,7 +300,7 @@ namespace Twitch.API.EventSub
             using var request = new HttpRequestMessage(HttpMethod.Get, url);
             return await _client.SendAsync<GetEventSubSubscriptionsResponse>(
                 request,
-                tokenKey: "user"
+                tokenKind: "user"
             );
         }
 
@@ -311,7 +311,7 @@ namespace Twitch.API.EventSub
             var url = $"https://api.twitch.tv/helix/eventsub/subscriptions?id={Uri.EscapeDataString(subscriptionId)}";
             using var request = new HttpRequestMessage(HttpMethod.Delete, url);
             // The untyped send is used here, so no response body is read or returned.
-            await _client.SendAsync(request, tokenKey: "user");
+            await _client.SendAsync(request, tokenKind: "user");
         }
     }
 }

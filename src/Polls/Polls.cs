@@ -1,8 +1,9 @@
+using Twitch.Utils;
+
 namespace Twitch.API.Polls;
 
 using System.Text;
 using Newtonsoft.Json;
-using Twitch.Utils;
 
 /// <summary>
 /// Handles all poll-related API operations.

@@ -1,6 +1,6 @@
-namespace Twitch.API.Users;
-
 using Twitch.Utils;
+
+namespace Twitch.API.Users;
 
 public class Users
 {

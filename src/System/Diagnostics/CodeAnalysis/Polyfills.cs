@@ -33,4 +33,11 @@ namespace System.Runtime.CompilerServices
 
         public bool IsOptional { get; set; }
     }
+
+    /// <summary>
+    /// The compiler needs this type for init accessors on .NET Standard 2.1.
+    /// </summary>
+    internal static class IsExternalInit
+    {
+    }
 }
