@@ -15,6 +15,7 @@ public class EventSubWebSocket : IDisposable
 
 	private readonly Twitch _client;
 	private string _url = DefaultUrl;
+	private readonly string? _givenUrl;
 	private ClientWebSocket? _webSocket;
 	private CancellationTokenSource? _receiveCts;
 	private CancellationTokenSource? _keepaliveCts;
@@ -46,6 +47,7 @@ public class EventSubWebSocket : IDisposable
 	{
 		_client = client;
 		AutoReconnect = autoReconnect;
+		_givenUrl = url;
 		if (url is not null)
 			_url = url;
 	}
@@ -69,14 +71,15 @@ public class EventSubWebSocket : IDisposable
 	{
 		if (_webSocket?.State == WebSocketState.Open)
 		{
-			// Cancelling first stops the receive loop from treating the close as a failure and
-			// reconnecting.
-			_receiveCts?.Cancel();
+			// The close handshake ends the receive loop through its close frame, so the close is not
+			// taken as a failure and nothing reconnects. Cancelling a pending receive first would
+			// abort the socket and make the close throw.
 			await _webSocket.CloseAsync(
 				WebSocketCloseStatus.NormalClosure,
 				"Client disconnect",
 				CancellationToken.None
 			);
+			_receiveCts?.Cancel();
 		}
 
 		if (_receiveLoop != null)
@@ -259,9 +262,9 @@ public class EventSubWebSocket : IDisposable
 
 		try
 		{
-			// The default URL is used because a reconnect URL from an earlier session_reconnect
-			// belongs to the old session.
-			_url = DefaultUrl;
+			// A reconnect URL from an earlier session_reconnect belongs to the old session, so the
+			// URL given to the constructor is used again, or the default URL when none was given.
+			_url = _givenUrl ?? DefaultUrl;
 			await ConnectAsync();
 		}
 		catch
@@ -283,10 +286,11 @@ public class EventSubWebSocket : IDisposable
 			{
 				using var ms = new System.IO.MemoryStream();
 				WebSocketReceiveResult result;
+				var socket = _webSocket;
 
 				do
 				{
-					result = await _webSocket.ReceiveAsync(
+					result = await socket.ReceiveAsync(
 						new ArraySegment<byte>(buffer),
 						cancellationToken
 					);
@@ -294,9 +298,15 @@ public class EventSubWebSocket : IDisposable
 				}
 				while (!result.EndOfMessage);
 
-				// A close frame ends the loop without raising OnDisconnected or reconnecting.
+				// A close frame of the current socket ends the loop without raising OnDisconnected or
+				// reconnecting; one of a socket replaced by a session_reconnect is skipped, so the loop
+				// goes on with the new socket.
 				if (result.MessageType == WebSocketMessageType.Close)
-					break;
+				{
+					if (socket == _webSocket)
+						break;
+					continue;
+				}
 
 				// Messages are decoded as UTF-8 text, and binary frames go through the same path.
 				var json = Encoding.UTF8.GetString(ms.ToArray());
