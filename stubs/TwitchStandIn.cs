@@ -28,12 +28,8 @@ public partial class TwitchStandIn : HttpMessageHandler
     private readonly List<JObject> _polls = [];
     private readonly List<JObject> _subscriptions = [];
 
-    private sealed class DeviceGrant(string clientId, string userCode, string[] scopes, DateTime expiresAt)
+    private sealed record DeviceGrant(string ClientId, string UserCode, string[] Scopes, DateTime ExpiresAt)
     {
-        public string ClientId => clientId;
-        public string UserCode => userCode;
-        public string[] Scopes => scopes;
-        public DateTime ExpiresAt => expiresAt;
         public string? ApprovedLogin { get; set; }
     }
 
@@ -41,8 +37,6 @@ public partial class TwitchStandIn : HttpMessageHandler
     {
         public DateTime ExpiresAt { get; set; }
     }
-
-    public record IssuedToken(string AccessToken, string RefreshToken, int ExpiresIn, string UserId);
 
     /// <summary>Returns the user's id, creating the user on first use.</summary>
     public string AddUser(string login)
@@ -63,12 +57,6 @@ public partial class TwitchStandIn : HttpMessageHandler
     {
         lock (_lock)
             _deviceCodes.Values.Single(g => g.UserCode == userCode).ApprovedLogin = login;
-    }
-
-    public IssuedToken IssueUserToken(string clientId, string login, params string[] scopes)
-    {
-        lock (_lock)
-            return Issue(new TokenGrant(clientId, AddUser(login), scopes));
     }
 
     public void Expire(string accessToken)
@@ -153,37 +141,36 @@ public partial class TwitchStandIn : HttpMessageHandler
                 if (grant.ApprovedLogin == null)
                     return Error(400, "authorization_pending");
                 _deviceCodes.Remove(form["device_code"].First());
-                return TokenReply(Issue(new TokenGrant(grant.ClientId, AddUser(grant.ApprovedLogin), grant.Scopes)));
+                return Issue(new TokenGrant(grant.ClientId, AddUser(grant.ApprovedLogin), grant.Scopes));
 
             case "refresh_token":
                 var refreshToken = form["refresh_token"].FirstOrDefault() ?? "";
                 if (!_refreshTokens.TryGetValue(refreshToken, out var old) || old.ClientId != clientId)
                     return Error(400, "Invalid refresh token");
                 _refreshTokens.Remove(refreshToken);
-                return TokenReply(Issue(old with { }));
+                return Issue(old with { });
 
             default:
                 return Error(400, "unsupported grant type");
         }
     }
 
-    private IssuedToken Issue(TokenGrant grant)
+    private HttpResponseMessage Issue(TokenGrant grant)
     {
         grant.ExpiresAt = DateTime.UtcNow.AddSeconds(TokenExpiresIn);
-        var issued = new IssuedToken(Guid.NewGuid().ToString("N"), Guid.NewGuid().ToString("N"), TokenExpiresIn, grant.UserId!);
-        _accessTokens[issued.AccessToken] = grant;
-        _refreshTokens[issued.RefreshToken] = grant;
-        return issued;
+        var accessToken = Guid.NewGuid().ToString("N");
+        var refreshToken = Guid.NewGuid().ToString("N");
+        _accessTokens[accessToken] = grant;
+        _refreshTokens[refreshToken] = grant;
+        return Json(200, new JObject
+        {
+            ["access_token"] = accessToken,
+            ["refresh_token"] = refreshToken,
+            ["expires_in"] = TokenExpiresIn,
+            ["scope"] = new JArray(grant.Scopes),
+            ["token_type"] = "bearer",
+        });
     }
-
-    private HttpResponseMessage TokenReply(IssuedToken issued) => Json(200, new JObject
-    {
-        ["access_token"] = issued.AccessToken,
-        ["refresh_token"] = issued.RefreshToken,
-        ["expires_in"] = issued.ExpiresIn,
-        ["scope"] = new JArray(_accessTokens[issued.AccessToken].Scopes),
-        ["token_type"] = "bearer",
-    });
 
     private HttpResponseMessage Validate(HttpRequestMessage request)
     {
