@@ -33,7 +33,7 @@ public partial class TwitchStandIn : HttpMessageHandler
         public string? ApprovedLogin { get; set; }
     }
 
-    private sealed record TokenGrant(string ClientId, string? UserId, string[] Scopes)
+    private sealed record TokenGrant(string ClientId, string UserId, string[] Scopes)
     {
         public DateTime ExpiresAt { get; set; }
     }
@@ -181,7 +181,7 @@ public partial class TwitchStandIn : HttpMessageHandler
         return Json(200, new JObject
         {
             ["client_id"] = token.ClientId,
-            ["login"] = token.UserId == null ? null : _loginsById[token.UserId],
+            ["login"] = _loginsById[token.UserId],
             ["user_id"] = token.UserId,
             ["scopes"] = new JArray(token.Scopes),
             ["expires_in"] = (int)(token.ExpiresAt - DateTime.UtcNow).TotalSeconds,
@@ -193,7 +193,7 @@ public partial class TwitchStandIn : HttpMessageHandler
         var ids = query["id"].Concat(query["login"].Select(l => _loginsById.FirstOrDefault(u => u.Value == l).Key))
             .Where(id => id != null && _loginsById.ContainsKey(id)).Distinct().ToList();
         // With neither ids nor logins, the user behind the token.
-        if (!query.Contains("id") && !query.Contains("login") && token.UserId != null)
+        if (!query.Contains("id") && !query.Contains("login"))
             ids.Add(token.UserId);
         return Data(ids.Select(id => new JObject
         {
