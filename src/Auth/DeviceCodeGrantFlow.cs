@@ -71,9 +71,9 @@ public class DeviceCodeGrantFlow
             return new DeviceCodePollResult { Tokens = tokens };
         }
 
-        // The error body may not match the error shape; the null-conditional reads then leave both
-        // fields null.
-        var error = JsonConvert.DeserializeObject<TwitchErrorResponse>(json);
+        // The error body may not be JSON or not match the error shape; the null-conditional reads
+        // then leave both fields null.
+        var error = TwitchErrorResponse.Parse(json);
         return new DeviceCodePollResult
         {
             StatusCode = error?.Status,

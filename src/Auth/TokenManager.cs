@@ -59,6 +59,10 @@ public class TokenManager
             return null;
         }
 
+        // The refresh reply carries no identity, so the stored entry's is kept.
+        refreshed.Login = tokens.Login;
+        refreshed.UserId = tokens.UserId;
+
         // Keeps the refreshed tokens under the same key; nothing else updates the stored copy.
         await _cache.SetUserTokenAsync(clientId, userId, refreshed);
         return refreshed;

@@ -93,6 +93,6 @@ public class ChannelPoints
         var url = $"{BaseUrl}?broadcaster_id={Uri.EscapeDataString(broadcasterId)}&id={Uri.EscapeDataString(rewardId)}";
 
         using var request = new HttpRequestMessage(HttpMethod.Delete, url);
-        await _client.SendAsync(request, "user");
+        using var response = await _client.SendAsync(request, "user");
     }
 }

@@ -34,7 +34,7 @@ public class Chat
             Content = new StringContent(body, Encoding.UTF8, "application/json"),
         };
 
-        await _client.SendAsync(request, "user");
+        using var response = await _client.SendAsync(request, "user");
     }
 
     public async Task<SendChatMessageResult> SendMessageAsync(

@@ -311,7 +311,7 @@ namespace Twitch.API.EventSub
             var url = $"https://api.twitch.tv/helix/eventsub/subscriptions?id={Uri.EscapeDataString(subscriptionId)}";
             using var request = new HttpRequestMessage(HttpMethod.Delete, url);
             // The untyped send is used here, so no response body is read or returned.
-            await _client.SendAsync(request, tokenKind: "user");
+            using var response = await _client.SendAsync(request, tokenKind: "user");
         }
     }
 }

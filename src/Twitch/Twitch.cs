@@ -102,16 +102,19 @@ public class Twitch
 
         HttpResponseMessage response = await _httpClient.SendAsync(request);
         // Any non-success status becomes a TwitchApiException carrying the service's code and
-        // message.
+        // message; the failed response is released once read.
         if (!response.IsSuccessStatusCode)
-            throw await API.TwitchApiException.FromResponseAsync(response);
+        {
+            using (response)
+                throw await API.TwitchApiException.FromResponseAsync(response);
+        }
 
         return response;
     }
 
     internal async Task<T> SendAsync<T>(HttpRequestMessage request, string tokenKind = "user")
     {
-        HttpResponseMessage response = await SendAsync(request, tokenKind);
+        using HttpResponseMessage response = await SendAsync(request, tokenKind);
         string jsonResponse = await response.Content.ReadAsStringAsync();
 
         // A body of "null" deserializes to null and fails the type test, so it throws rather than

@@ -1,3 +1,4 @@
+using System.Net;
 using Twitch.API;
 using Twitch.API.ChannelPoints;
 using Twitch.API.EventSub;
@@ -141,5 +142,15 @@ public class HelixTests : StandInTests
         var error = await Assert.ThrowsAsync<TwitchApiException>(() => Twitch.Users.GetUsersAsync());
         Assert.Equal(401, error.StatusCode);
         Assert.Equal("Invalid OAuth token", error.Message);
+    }
+
+    [Fact]
+    public async Task ErrorReplyThatIsNotJson_KeepsTheHttpStatusAndReason()
+    {
+        using var gatewayPage = new HttpResponseMessage(HttpStatusCode.BadGateway) { Content = new StringContent("<html>502 Bad Gateway</html>") };
+
+        var error = await TwitchApiException.FromResponseAsync(gatewayPage);
+
+        Assert.Equal((502, "Bad Gateway"), (error.StatusCode, error.Message));
     }
 }

@@ -19,6 +19,10 @@ public class EventSubWebSocket : IDisposable
 	private ClientWebSocket? _webSocket;
 	private CancellationTokenSource? _receiveCts;
 	private CancellationTokenSource? _keepaliveCts;
+	/// <summary>
+	/// Guards _keepaliveCts, which the receive loop and the keepalive timer's Cleanup both replace.
+	/// </summary>
+	private readonly object _keepaliveLock = new();
 	private Task? _receiveLoop;
 	/// <summary>
 	/// Used until a welcome message supplies its own timeout.
@@ -181,7 +185,17 @@ public class EventSubWebSocket : IDisposable
 		var newWebSocket = new ClientWebSocket();
 		// The new socket is opened before the old one is closed, so there is no gap without a
 		// connection.
-		await newWebSocket.ConnectAsync(new Uri(payload.Session.ReconnectUrl), CancellationToken.None);
+		try
+		{
+			await newWebSocket.ConnectAsync(new Uri(payload.Session.ReconnectUrl), CancellationToken.None);
+		}
+		catch
+		{
+			// The failed socket is released and the old one stays in use; once it closes, the
+			// keepalive deadline reconnects or reports the disconnect.
+			newWebSocket.Dispose();
+			return;
+		}
 
 		_webSocket = newWebSocket;
 		// Stored so that a later ConnectAsync uses the reconnect URL.
@@ -222,12 +236,15 @@ public class EventSubWebSocket : IDisposable
 
 	private void ResetKeepaliveTimer()
 	{
-		// Cancelling the previous delay means only the most recent message arms the timeout.
-		_keepaliveCts?.Cancel();
-		_keepaliveCts?.Dispose();
-		_keepaliveCts = new CancellationTokenSource();
-
-		var ct = _keepaliveCts.Token;
+		CancellationToken ct;
+		lock (_keepaliveLock)
+		{
+			// Cancelling the previous delay means only the most recent message arms the timeout.
+			_keepaliveCts?.Cancel();
+			_keepaliveCts?.Dispose();
+			_keepaliveCts = new CancellationTokenSource();
+			ct = _keepaliveCts.Token;
+		}
 
 		_ = Task.Run(async () =>
 		{
@@ -334,9 +351,12 @@ public class EventSubWebSocket : IDisposable
 	/// </summary>
 	private void Cleanup()
 	{
-		_keepaliveCts?.Cancel();
-		_keepaliveCts?.Dispose();
-		_keepaliveCts = null;
+		lock (_keepaliveLock)
+		{
+			_keepaliveCts?.Cancel();
+			_keepaliveCts?.Dispose();
+			_keepaliveCts = null;
+		}
 
 		_receiveCts?.Cancel();
 		_receiveCts?.Dispose();
