@@ -23,6 +23,8 @@ public partial class TwitchStandIn
         public string Id => id;
         public WebSocket Socket { get; set; } = socket;
         public bool Silent { get; set; }
+        /// <summary>Set by a session_reconnect until the new connection arrives, so the old one's close keeps the session.</summary>
+        public bool Moving { get; set; }
         public SemaphoreSlim SendLock { get; } = new(1, 1);
     }
 
@@ -63,8 +65,13 @@ public partial class TwitchStandIn
     }
 
     /// <summary>Asks the session to move to a new connection on this server.</summary>
-    public Task ReconnectAsync(string sessionId) =>
-        SendAsync(_sessions[sessionId], "session_reconnect", SessionPayload(sessionId, "reconnecting", $"{_baseUrl}?reconnect={sessionId}"));
+    public Task ReconnectAsync(string sessionId)
+    {
+        Session session;
+        lock (_lock)
+            (session = _sessions[sessionId]).Moving = true;
+        return SendAsync(session, "session_reconnect", SessionPayload(sessionId, "reconnecting", $"{_baseUrl}?reconnect={sessionId}"));
+    }
 
     public async Task RevokeAsync(string subscriptionId, string status = "authorization_revoked")
     {
@@ -114,7 +121,10 @@ public partial class TwitchStandIn
         {
             // A reconnecting session keeps its id and subscriptions on the new connection.
             if (moving != null && _sessions.TryGetValue(moving, out var existing))
+            {
                 (session = existing).Socket = socket;
+                session.Moving = false;
+            }
             else
                 _sessions[(session = new Session(Guid.NewGuid().ToString(), socket)).Id] = session;
         }
@@ -133,7 +143,7 @@ public partial class TwitchStandIn
         }
         catch (WebSocketException) { }
         lock (_lock)
-            if (session.Socket == socket)
+            if (session.Socket == socket && !session.Moving)
                 _sessions.Remove(session.Id);
         socket.Dispose();
     }
