@@ -18,14 +18,13 @@ namespace Twitch.API.EventSub
     public class EventSubDispatcher
     {
         /// <summary>
-        /// Create and list build their URLs from this constant; delete spells the same address out
-        /// in full, so a change here must be made there too.
+        /// Create, list and delete all build their URLs from this constant.
         /// </summary>
         private const string BaseUrl = "https://api.twitch.tv/helix/eventsub/subscriptions";
         private readonly Twitch _client;
 
         /// <summary>
-        /// Every request goes through the given client with the "user" token key, so it must be
+        /// Every request goes through the given client with the "user" token kind, so it must be
         /// able to supply that token before any subscription call is made.
         /// </summary>
         public EventSubDispatcher(Twitch client)
@@ -308,7 +307,7 @@ namespace Twitch.API.EventSub
         {
             // The ID is escaped so that characters such as "&" or "=" cannot split the query into
             // extra parameters.
-            var url = $"https://api.twitch.tv/helix/eventsub/subscriptions?id={Uri.EscapeDataString(subscriptionId)}";
+            var url = $"{BaseUrl}?id={Uri.EscapeDataString(subscriptionId)}";
             using var request = new HttpRequestMessage(HttpMethod.Delete, url);
             // The untyped send is used here, so no response body is read or returned.
             using var response = await _client.SendAsync(request, tokenKind: "user");
