@@ -57,7 +57,7 @@ public class DeviceCodeGrantFlow
         var body = new FormUrlEncodedContent(new Dictionary<string, string>
         {
             ["client_id"] = _client.ClientId,
-            ["scopes"] = string.Join(" ", Array.Empty<string>()),
+            ["scopes"] = "",
             ["device_code"] = deviceCode.DeviceCode,
             ["grant_type"] = GrantType,
         });

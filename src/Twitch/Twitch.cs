@@ -81,8 +81,8 @@ public class Twitch
             throw await API.TwitchApiException.FromResponseAsync(response);
 
         string json = await response.Content.ReadAsStringAsync();
-        return (Newtonsoft.Json.JsonConvert.DeserializeObject<API.Auth.ValidateTokenResponse>(json)
-            ?? throw new InvalidOperationException("Failed to deserialize validate token response."));
+        return Newtonsoft.Json.JsonConvert.DeserializeObject<API.Auth.ValidateTokenResponse>(json)
+            ?? throw new InvalidOperationException("Failed to deserialize validate token response.");
     }
 
     internal async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, string tokenKind = "user")
